@@ -57,7 +57,7 @@ public class Highscoreelement : MonoBehaviour
             HListeText = "Error: " + www.error;
             Debug.Log(HListeText);
             dIListe.m_funktioniert = false;
-            yield return true;
+            yield break;
         }
         else
         {

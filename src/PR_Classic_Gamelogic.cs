@@ -162,7 +162,20 @@ public class PR_Classic_Gamelogic : MonoBehaviour {
 				
 			break;
 		case 6: // Restliche Steine zählen
+				// Clear: Level geschafft, wenn kein Levelstein mehr liegt
+				if(Logic_Spiel.Modus == "Clear" && Logic_Spiel.Reststein_Ueberpruefung())
+				{
+					Logic_Spiel.Gewinner_Punkte();
+					Logic_Spiel.Level_Pruefen();
+					break;
+				}
 				Logic_Spiel.Rest_Steine = Logic_Stein.Stein_Pool_Pruefen();
+				// Clear und Continue fuellen den leeren Pool wieder auf
+				if(Logic_Spiel.Rest_Steine == 0 && Logic_Spiel.Modus != "Classic")
+				{
+					Logic_Stein.Stein_Pool_Fuellen();
+					Logic_Spiel.Rest_Steine = Logic_Stein.Stein_Pool_Pruefen();
+				}
 				
 				if(Logic_Spiel.Rest_Steine == 0)
 				{

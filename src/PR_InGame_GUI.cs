@@ -452,8 +452,8 @@ public class PR_InGame_GUI : MonoBehaviour
 		// place. The online list counts only when it reports m_funktioniert.
 		if (!H_geprueft)
 		{
-			HPosition = Menu_GUI.highscoreelement.local[Menu_GUI.GetTrackNr()].ListenPosition(Logic_Spiel.Punkte);
-			HPositionInet = ((!Menu_GUI.highscoreelement.inet[Menu_GUI.GetTrackNr()].m_funktioniert) ? 0 : Menu_GUI.highscoreelement.inet[Menu_GUI.GetTrackNr()].ListenPosition(Logic_Spiel.Punkte));
+			HPosition = Menu_GUI.highscoreelement.local[Menu_GUI.GetTrackNr()].ListenPosition(Logic_Spiel.Punkte, false);
+			HPositionInet = ((!Menu_GUI.highscoreelement.inet[Menu_GUI.GetTrackNr()].m_funktioniert) ? 0 : Menu_GUI.highscoreelement.inet[Menu_GUI.GetTrackNr()].ListenPosition(Logic_Spiel.Punkte, false));
 			H_geprueft = true;
 			if (HPosition != 0 || HPositionInet != 0)
 			{

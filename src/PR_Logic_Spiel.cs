@@ -80,6 +80,8 @@ public class PR_Logic_Spiel : MonoBehaviour
 		Logic_Speichern = (PR_Logic_Speichern)gameObject.GetComponent("PR_Logic_Speichern");
         pr_FX = (PR_FX)GetComponent("PR_FX");
         pr_Tutorial = (PR_Tutorial)GetComponent("PR_Tutorial");
+        pr_FX.StartFX();
+        pr_Tutorial.StartTutorial();
         inGameGUI=(PR_InGame_GUI)Menu_GUI.GetComponent("PR_InGame_GUI");
         pr_Optionen=(PR_Optionen)Menu_GUI.gameObject.GetComponent("PR_Optionen");
     }
