@@ -77,7 +77,9 @@ public static class Program
                         Vector3 P = Objekt.transform.position;
                         Renderer Bild = Objekt.GetComponent<Renderer>();
                         AudioSource Ton = Objekt.GetComponent<AudioSource>();
-                        string Zustand = (Bild != null && !Bild.enabled ? " verborgen" : string.Empty) + (Ton != null && Ton.isPlaying ? " spielt " + Ton.clip.name : string.Empty);
+                        PR_Stein Stein = Objekt.GetComponent<PR_Stein>();
+                        TextMesh Text = Objekt.GetComponent<TextMesh>();
+                        string Zustand = (Stein != null ? " ID " + Stein.ID : string.Empty) + (Text != null ? " Text " + Text.text : string.Empty) + (Bild != null && !Bild.enabled ? " verborgen" : string.Empty) + (Ton != null && Ton.isPlaying ? " spielt " + Ton.clip.name : string.Empty);
                         Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} ({1:0.00}, {2:0.00}, {3:0.00}){4}", Objekt.name, P.x, P.y, P.z, Zustand));
                     }
                     break;

@@ -218,7 +218,7 @@ public static class Szene
         Steuerung.Hase.Ziele = Punkte("Hase");
         Steuerung.Hase.PausePunkt = Objekt("Hase_Pause", LaufPunkte);
         Steuerung.Hase.animator = Hase.AddComponent<Animator>();
-        Objekt("HaseHide", Tiere).AddComponent<PR_HaseHide>().pr_Optionen = Optionen;
+        Hase.AddComponent<PR_HaseHide>().pr_Optionen = Optionen;
 
         Steuerung.Fische = new PR_Fish[5];
         for (int i = 0; i < 5; i++)

@@ -1,4 +1,4 @@
-// Stand-in for the Prime31 ad and review plug-in: calls only print what they were asked.
+// Stand-in for the game engine's Prime31 plug-in (ads and review prompt): calls only print what they were asked.
 using System;
 
 namespace Prime31
