@@ -122,6 +122,9 @@ public class PR_Logic_Stein : MonoBehaviour
         GameObject Stein = Stein_Erzeugen(ID, new Vector3(Bereich.position.x, Ziel_Hoehe, Bereich.position.z));
         Stein.name = "Aktueller_Stein";
         Stein.tag = "Aktueller_Stein";
+        // Anlegefrist gilt je Stein
+        PR_Logic_Spiel Logic_Spiel = (PR_Logic_Spiel)GetComponent("PR_Logic_Spiel");
+        Logic_Spiel.Anlegzeit = Time.time + Logic_Spiel.Anleg_Zeitlimit;
         return ID;
     }
 

@@ -143,7 +143,26 @@ public class PR_Menu_GUI : MonoBehaviour
             case 3:
                 Highscore_Zeichnen();
                 break;
+            case 99:
+                if (Logic_Spiel.InGame) Anzeige_Zeichnen();
+                break;
         }
+    }
+
+    // Punkte und Credit waehrend des Spiels
+    private void Anzeige_Zeichnen()
+    {
+        PR_GUI_Token GUI_Token = (PR_GUI_Token)GetComponent("PR_GUI_Token");
+        float Groesse = Screen.height * 0.05f;
+        GUI.DrawTexture(new Rect(0, Screen.height - Groesse, Groesse, Groesse), GUI_Token.PunkteIcon);
+        GUI.DrawTexture(new Rect(Screen.width / 2, Screen.height - Groesse, Groesse, Groesse), GUI_Token.LebenIcon);
+        Label.m_Fontgr = GetFontgroesse();
+        Label.m_Groesse = new Rect(Groesse, Screen.height - Groesse, Screen.width / 2 - Groesse, Groesse);
+        Label.m_Text = Hilfsfunktionen.FormatGTZ(Logic_Spiel.Punkte, 0);
+        Label.Paint();
+        Label.m_Groesse.x = Screen.width / 2 + Groesse;
+        Label.m_Text = Logic_Spiel.Credit.ToString();
+        Label.Paint();
     }
 
     // Liste von GetTrackNr(), daneben die Online-Liste; Modus und Stufe schalten die Liste weiter
@@ -168,6 +187,7 @@ public class PR_Menu_GUI : MonoBehaviour
         Liste.m_Groesse = new Rect(x, Screen.height * 0.1f, Breite, Screen.height * 0.85f);
         Liste.m_AnzeigeAnzahl = 10;
         Liste.m_Uebertext = Ueberschrift;
+        Liste.SortiereListe(Liste.m_kleinistgut);
         return Liste.Paint();
     }
 

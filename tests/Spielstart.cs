@@ -24,6 +24,7 @@ public static class Spielstart
         Engine.ResourcesPath = Path.Combine(Ordner, "Resources");
         Engine.PrefsPath = Path.Combine(Ordner, "prefs.txt");
         Engine.SetScreen(Breite, Hoehe);
+        if (neu) PlayerPrefs.SetInt("9", 1);
         Szene.Registrieren();
         Engine.LoadScene("splash");
         Engine.Run(1);
@@ -55,6 +56,26 @@ public static class Spielstart
             }
         }
         throw new Exception("kein Knopf " + Text);
+    }
+
+    public static PR_Logic_Spiel Spiel { get { return Komponente<PR_Logic_Spiel>("Logic_Token"); } }
+    public static PR_Logic_Stein Stein { get { return Komponente<PR_Logic_Stein>("Logic_Token"); } }
+    public static PR_Menu_GUI Menu { get { return Komponente<PR_Menu_GUI>("GUI_Token"); } }
+
+    // Modus und Schwierigkeit im Menue waehlen
+    public static void Modus_Starten(string Modus, string Stufe = "Easy")
+    {
+        Knopf(Modus);
+        Knopf(Stufe);
+        Engine.Run(0.5f);
+    }
+
+    public static void Tippen(string Name)
+    {
+        Vector3 Punkt = Camera.main.WorldToScreenPoint(GameObject.Find(Name).transform.position);
+        Engine.Click(Punkt.x, Screen.height - Punkt.y);
+        Engine.Frame();
+        Engine.Run(1);
     }
 
     public static bool Gezeigt(string Text)
