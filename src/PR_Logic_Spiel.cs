@@ -395,7 +395,6 @@ public class PR_Logic_Spiel : MonoBehaviour
         Anlegzeit = Time.time + Anleg_Zeitlimit;
 		Restzeit = 0;
 		Spielzug = 0;
-		Punkte = 0;
 		Rest_Steine = 0;
 	}
 	

@@ -162,6 +162,8 @@ public class PR_Menu_GUI : MonoBehaviour
         Label.Paint();
         Label.m_Groesse.x = Screen.width / 2 + Groesse;
         Label.m_Text = Logic_Spiel.Credit.ToString();
+        // Im Clear-Modus dazu die Restzeit des Levels
+        if (Logic_Spiel.Modus == "Clear") Label.m_Text += "   " + Mathf.Max(0, (int)(Logic_Spiel.Restzeit - Time.time)) + " s";
         Label.Paint();
     }
 
