@@ -132,7 +132,11 @@ public class PR_Menu_GUI : MonoBehaviour
                 Ueberschrift(pr_Sprache.Text(1 + Gewaehlter_Modus) + " - " + pr_Sprache.Text(6));
                 for (int Stufe = 0; Stufe < 3; Stufe++)
                 {
-                    if (Knopf_Zeichnen(Stufe, pr_Sprache.Text(70 + Stufe))) Modus_Starten(Gewaehlter_Modus, Stufe);
+                    if (Knopf_Zeichnen(Stufe, pr_Sprache.Text(70 + Stufe)))
+                    {
+                        Logic_Spiel.Level_Test = false;
+                        Modus_Starten(Gewaehlter_Modus, Stufe);
+                    }
                     Label.m_Groesse = new Rect(Screen.width * 0.2f, Screen.height * (0.28f + 0.1f * Stufe), Screen.width * 0.6f, Screen.height * 0.02f);
                     Label.m_Text = Logic_Speichern.Speicherstand_Beschreibung[Stufe];
                     Label.m_Fontgr = GetFontgroesse() - 1;

@@ -1,0 +1,38 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class EditorTest
+{
+    [Fact]
+    public void Neuer_Level_wird_editiert_gespeichert_und_nach_Neustart_gelesen()
+    {
+        Spielstart.Starten();
+        Spielstart.Knopf("Level editor");
+        Assert.Equal("Editor", Spielstart.Spiel.Modus);
+        Assert.NotNull(GameObject.Find("Stein[3:4]"));
+        PR_Editor_Gamelogic Editor = Spielstart.Komponente<PR_Editor_Gamelogic>("Editor");
+        for (int i = 0; i < 3; i++)
+        {
+            Engine.Click(200, 50);
+            Engine.Frame();
+        }
+        Assert.Equal(3, Spielstart.Spiel.Level_Wert_ID);
+        Assert.Null(GameObject.Find("Stein[3:4]"));
+        Spielstart.Knopf("Edit");
+        Assert.True(Editor.Editieren);
+        Spielstart.Tippen("Feld[2:2]");
+        Spielstart.Tippen("Feld[3:2]");
+        Spielstart.Tippen("Feld[3:3]");
+        Spielstart.Tippen("Feld[4:4]");
+        Spielstart.Tippen("Stein[4:4]");
+        Spielstart.Knopf("Speichern");
+
+        string[] Zeilen = File.ReadAllText(Path.Combine(Spielstart.Ordner, "Resources", "Level", "Clear.txt")).Split('\n');
+        Assert.Equal(5, Zeilen.Length);
+        Assert.Matches(@"^120:2,2,\d+;3,2,\d+;3,3,\d+$", Zeilen[3]);
+
+        Spielstart.Starten(false);
+        Assert.Equal(5, Spielstart.Komponente<PR_Logic_Level>("Logic_Token").Level_Anzahl);
+    }
+}
