@@ -57,7 +57,7 @@ namespace HighscoreServer
 
         public void Stop()
         {
-            listener.Close();
+            if (listener.IsListening) listener.Close();
         }
 
         private void AcceptLoop()
@@ -69,7 +69,7 @@ namespace HighscoreServer
                 {
                     context = listener.GetContext();
                 }
-                catch (Exception) when (!listener.IsListening)
+                catch (Exception)
                 {
                     return; // Stop() was called
                 }
