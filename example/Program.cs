@@ -84,7 +84,7 @@ public static class Program
                     }
                     break;
                 case "size": Engine.SetScreen(int.Parse(Zahlen[0]), int.Parse(Zahlen[1])); Engine.Frame(); break;
-                case "quit": return false;
+                case "quit": PlayerPrefs.Save(); return false;
                 default: Console.WriteLine("unbekannter Befehl: " + Teil[0]); break;
             }
         }
