@@ -10,8 +10,17 @@ public class PR_Logic_Speichern : MonoBehaviour
     public string[] Speicherstand_Beschreibung = new string[3] { string.Empty, string.Empty, string.Empty };
     public static float VZeit;
 
-    private PR_Logic_Spiel Logic_Spiel { get { return (PR_Logic_Spiel)GetComponent("PR_Logic_Spiel"); } }
-    private PR_Logic_Stein Logic_Stein { get { return (PR_Logic_Stein)GetComponent("PR_Logic_Stein"); } }
+    private PR_Logic_Spiel Logic_Spiel;
+    private PR_Logic_Stein Logic_Stein;
+    private PR_Sprache Sprache;
+
+    // Einmal holen: Speichern laeuft in jedem Bild, in dem das Spiel wartet
+    void Awake()
+    {
+        Logic_Spiel = (PR_Logic_Spiel)GetComponent("PR_Logic_Spiel");
+        Logic_Stein = (PR_Logic_Stein)GetComponent("PR_Logic_Stein");
+        Sprache = (PR_Sprache)GameObject.Find("GUI_Token").GetComponent("PR_Sprache");
+    }
 
     private static string Schluessel(string Modus, int Stufe) { return "Spielstand_" + Modus + "_" + Stufe; }
 
@@ -37,7 +46,6 @@ public class PR_Logic_Speichern : MonoBehaviour
     // Beschreibung "Stufe: Level: n / Punkte" wie PR_InGame_GUI.zumMenu sie schreibt
     public void Spielstand_Beschreibung(string Modus, int Stufe)
     {
-        PR_Sprache Sprache = (PR_Sprache)GameObject.Find("GUI_Token").GetComponent("PR_Sprache");
         Speicherstand_Beschreibung[Stufe] = Sprache.Text(70 + Stufe) + ": " + Sprache.Text(77) + ": " + (Logic_Spiel.Level_Wert_ID + 1) + " / " + Logic_Spiel.Punkte;
         Beschreibung_Schreiben(Modus);
     }
