@@ -99,7 +99,8 @@ public class PR_Logic_Speichern : MonoBehaviour
         Spiel.Restzeit = Time.time + int.Parse(Teil[8]);
         Spiel.Pausezeit = 0;
         Spiel.Stein_Wert_ID = Stein.Naechster_Stein(int.Parse(Teil[3]));
-        Spiel.ZeitwurdeGaladen = true;
+        // Nur eine schon abgelaufene Levelzeit wird nicht noch einmal bestraft
+        Spiel.ZeitwurdeGaladen = int.Parse(Teil[8]) == 0;
         Spiel.Spielphase = 1;
         return true;
     }

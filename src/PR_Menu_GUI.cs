@@ -64,6 +64,7 @@ public class PR_Menu_GUI : MonoBehaviour
     {
         Spielschleife.enabled = false;
         Logic_Spiel.InGame = false;
+        Time.timeScale = 1f;
         if (Gespeichert) PlayerPrefs.Save();
     }
 
@@ -89,6 +90,7 @@ public class PR_Menu_GUI : MonoBehaviour
     {
         Time.timeScale = 1f;
         Logic_Spiel.Modus = "Editor";
+        Logic_Spiel.Spielphase = 0;
         Logic_Spiel.Level_Wert_ID = ID;
         Editor.Level_Laden(ID);
         zum_Menu(99);

@@ -71,7 +71,11 @@ public class ClearTest
         Assert.Equal(4, Levelsteine());
         Assert.Equal(1234, Spielstart.Spiel.Punkte);
         Assert.Equal(17, Spielstart.Spiel.Credit);
-        Assert.True(Spielstart.Spiel.ZeitwurdeGaladen);
+
+        // Die zurueckgeholte Levelzeit kostet beim Ablauf wie jede andere 5 Credits
+        Spielstart.Spiel.Restzeit = Time.time + 1;
+        Engine.Run(2);
+        Assert.Equal(12, Spielstart.Spiel.Credit);
     }
 
     [Fact]

@@ -35,4 +35,24 @@ public class EditorTest
         Spielstart.Starten(false);
         Assert.Equal(5, Spielstart.Komponente<PR_Logic_Level>("Logic_Token").Level_Anzahl);
     }
+
+    [Fact]
+    public void Nach_geschafftem_Level_Test_zeigt_der_Editor_keine_Endbox()
+    {
+        Spielstart.Starten();
+        Spielstart.Knopf("Level editor");
+        Spielstart.Knopf("Edit");
+        Spielstart.Knopf("Spielen");
+        Engine.Run(0.5f);
+        Assert.Equal("Clear", Spielstart.Spiel.Modus);
+        foreach (int x in new[] { 1, 2, 7, 8, 9, 10, 11 }) Spielstart.Stein.Geziehlt_Stein_Setzen(x, 4, 74);
+        Spielstart.Spiel.Stein_Wert_ID = Spielstart.Stein.Naechster_Stein(5);
+        Spielstart.Tippen("Feld[12:4]");
+        Engine.Run(2);
+
+        Assert.Equal("Editor", Spielstart.Spiel.Modus);
+        Assert.False(Spielstart.Gezeigt("completed"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(0, Spielstart.Spiel.Level_Wert_ID);
+    }
 }

@@ -34,15 +34,20 @@ public class GrafikTest
     {
         Spielstart.Starten();
         PR_Logic_Spiel Spiel = Spielstart.Spiel;
-        foreach (int[] Format in new[] { new[] { 720, 1280 }, new[] { 1280, 720 } })
+        foreach (int[] Format in new[] { new[] { 720, 1280 }, new[] { 480, 800 }, new[] { 1280, 720 } })
         {
             Engine.SetScreen(Format[0], Format[1]);
             Engine.Run(0.2f);
-            foreach (string Feld in new[] { "Feld[1:1]", "Feld[12:8]", "Feld[7:3]", "Aktueller_Steinbereich" })
+            // Ganz zu sehen und ueber der Punkteleiste (unten 5 %)
+            foreach (string Name in new[] { "Feld[1:1]", "Feld[12:8]", "Aktueller_Steinbereich", "AktionButton" })
             {
-                Vector3 Punkt = Camera.main.WorldToScreenPoint(GameObject.Find(Feld).transform.position);
-                Assert.InRange(Punkt.x, 0, Format[0]);
-                Assert.InRange(Punkt.y, 0, Format[1] * 0.9f);
+                Transform Teil = GameObject.Find(Name).transform;
+                foreach (Vector3 Ecke in new[] { Teil.position + Teil.localScale / 2, Teil.position - Teil.localScale / 2 })
+                {
+                    Vector3 Punkt = Camera.main.WorldToScreenPoint(Ecke);
+                    Assert.InRange(Punkt.x, 0, Format[0]);
+                    Assert.InRange(Punkt.y, Format[1] * 0.05f, Format[1]);
+                }
             }
             Vector3 Ziel = Camera.main.WorldToScreenPoint(GameObject.Find("Feld[7:3]").transform.position);
             Engine.Click(Ziel.x, Format[1] - Ziel.y);

@@ -134,6 +134,9 @@ public class SteinTest
         Spiel.Spielphase = 6;
         Engine.Frame();
         Assert.Equal(9, Spiel.Spielphase);
+        Spielstart.Knopf("Menu");
+        Assert.Equal(1, Spielstart.Menu.Menu_Screen_ID);
+        Assert.Equal(1f, Time.timeScale);
 
         Spielstart.Starten();
         Spielstart.Modus_Starten("Continue");
