@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Bildknopf; mit m_Repeat meldet er sich beim Gedrueckthalten alle m_KlickIntervall Sekunden
+// Bildknopf; mit m_Repeat meldet er sich beim Gedrueckthalten alle KlickIntervall Sekunden
 public class PR_BildButton
 {
     public Texture2D m_Bild;
@@ -8,7 +8,7 @@ public class PR_BildButton
     public Rect m_Groesse;
     public string m_Text = string.Empty;
     public bool m_Repeat;
-    public float m_KlickIntervall = 0.2f;
+    const float KlickIntervall = 0.2f;
     float m_Klicktime;
 
     public bool Paint()
@@ -18,7 +18,7 @@ public class PR_BildButton
 
         if (GUI.RepeatButton(m_Groesse, m_Text) && Time.realtimeSinceStartup > m_Klicktime)
         {
-            m_Klicktime = Time.realtimeSinceStartup + m_KlickIntervall;
+            m_Klicktime = Time.realtimeSinceStartup + KlickIntervall;
             return true;
         }
         return false;

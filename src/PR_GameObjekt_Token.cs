@@ -5,15 +5,13 @@ public class PR_GameObjekt_Token : MonoBehaviour
 {
     public GameObject Kreuz_Vorlage;
     public GameObject Punkte_Vorlage;
-    public GameObject[,] Felder = new GameObject[12, 8];
 
-    // Felder suchen und die Steine an Hoch- oder Querformat anpassen
+    // Die Steine an Hoch- oder Querformat anpassen
     public void Spielbrett_Suchen()
     {
         for (int x = 1; x <= 12; x++)
             for (int z = 1; z <= 8; z++)
             {
-                Felder[x - 1, z - 1] = GameObject.Find("Feld[" + x + ":" + z + "]");
                 GameObject Stein = GameObject.Find("Stein[" + x + ":" + z + "]");
                 if (Stein != null) ((PR_Stein)Stein.GetComponent("PR_Stein")).Rotation();
             }

@@ -29,13 +29,17 @@ public class PR_Logic_Stein : MonoBehaviour
     // Sondersteine entfernen ihren Stein Bild fuer Bild
     void Update()
     {
-        Sterbende.RemoveAll(Stein => Stein == null || (Stein.AnimiertKill() && Entfernt(Stein)));
-    }
-
-    private bool Entfernt(PR_Stein Stein)
-    {
-        Destroy(Stein.gameObject);
-        return true;
+        int i = 0;
+        while (i < Sterbende.Count)
+        {
+            PR_Stein Stein = Sterbende[i];
+            if (Stein != null && !Stein.AnimiertKill()) i++;
+            else
+            {
+                if (Stein != null) Destroy(Stein.gameObject);
+                Sterbende.RemoveAt(i);
+            }
+        }
     }
 
     private static int Farbe(int ID) { return (ID - 1) % 36 / 6; }
@@ -225,7 +229,12 @@ public class PR_Logic_Stein : MonoBehaviour
                 if (Objekt != null) Reihe_Steine.Add((PR_Stein)Objekt.GetComponent("PR_Stein"));
             }
         }
-        Reihe_Steine.RemoveAll(Stein => Stein.AnimiertKill());
+        int i = 0;
+        while (i < Reihe_Steine.Count)
+        {
+            if (Reihe_Steine[i].AnimiertKill()) Reihe_Steine.RemoveAt(i);
+            else i++;
+        }
         if (Reihe_Steine.Count > 0) return 0;
 
         Reihe_Laeuft = false;

@@ -51,10 +51,6 @@ namespace UnityEngine
         public static string dataPath =>
             Engine.ResourcesPath is null ? Directory.GetCurrentDirectory()
             : Path.GetDirectoryName(Path.GetFullPath(Engine.ResourcesPath).TrimEnd('/', '\\'));
-
-        public static string persistentDataPath =>
-            Engine.PrefsPath is null ? Path.GetTempPath().TrimEnd('/', '\\')
-            : Path.GetDirectoryName(Path.GetFullPath(Engine.PrefsPath));
     }
 
     // Machine culture from LC_ALL / LC_MESSAGES / LANG.
@@ -91,7 +87,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine("[Log] " + message);
-        public static void LogWarning(object message) => Console.WriteLine("[Warning] " + message);
         public static void LogError(object message) => Console.WriteLine("[Error] " + message);
     }
 
@@ -154,14 +149,10 @@ namespace UnityEngine
 
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => Data.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => Data.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => Data[key] = value;
-        public static void SetFloat(string key, float value) => Data[key] = value;
         public static void SetString(string key, string value) => Data[key] = value ?? "";
-        public static bool HasKey(string key) => Data.ContainsKey(key);
         public static void DeleteKey(string key) => Data.Remove(key);
 
         public static void Save()
@@ -313,7 +304,6 @@ namespace UnityEngine
         public bool isDone => done;
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
-        public string text => bytes is null ? "" : Encoding.UTF8.GetString(bytes);
 
         public Texture2D texture
         {

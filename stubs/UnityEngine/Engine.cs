@@ -103,7 +103,6 @@ namespace UnityEngine
         public static void Type(string text) => Input.texts.Enqueue(text ?? "");
         public static void SetScreen(int w, int h) => Screen.Set(w, h);
         public static IEnumerable<GameObject> Objekte() => objects.Where(g => !g.destroyed).ToList();
-        public static void ResetPrefs() => PlayerPrefs.ResetMemory();
 
         public static void Reset()
         {
@@ -246,7 +245,7 @@ namespace UnityEngine
         }
 
         // ---- internals: Instantiate ----
-        internal static Object Clone(Object original, bool place, Vector3 pos, Quaternion rot)
+        internal static Object Clone(Object original, Vector3 pos, Quaternion rot)
         {
             if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.go;
@@ -260,8 +259,8 @@ namespace UnityEngine
             var made = new List<Component>();
             GameObject root = CopyTree(src, null, map, made);
             root.name = src.name + "(Clone)";
-            root.tr.lp = place ? pos : src.tr.position;
-            root.tr.lr = place ? rot.Normalized() : src.tr.rotation;
+            root.tr.lp = pos;
+            root.tr.lr = rot.Normalized();
             foreach (var c in made) Repoint(c, map);
             if (root.activeInHierarchy) AwakeTree(root);
             return map[original];
@@ -361,9 +360,6 @@ namespace UnityEngine
                 if (ReferenceEquals(e.owner, mb) && (method is null || e.method == method)) e.dead = true;
         }
 
-        internal static bool HasInvoke(MonoBehaviour mb, string method) =>
-            invokes.Any(e => !e.dead && ReferenceEquals(e.owner, mb) && (method is null || e.method == method));
-
         // Due on game time, at the earliest in the frame after the call; they also fire on inactive objects.
         static void RunInvokes()
         {
@@ -437,12 +433,6 @@ namespace UnityEngine
                 Step(c);
             }
             coroutines.RemoveAll(c => c.done);
-        }
-
-        internal static void StopCoroutines(MonoBehaviour mb)
-        {
-            foreach (var c in coroutines.ToArray())
-                if (ReferenceEquals(c.owner, mb)) Finish(c);
         }
 
         internal static void StopCoroutinesBelow(GameObject g)

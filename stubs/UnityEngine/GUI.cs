@@ -43,7 +43,6 @@ namespace UnityEngine
     public static class GUI
     {
         public static GUISkin skin { get; private set; } = new GUISkin();
-        public static Color color { get; set; } = Color.white;
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 
         internal static List<GuiEintrag> current = new List<GuiEintrag>();
@@ -52,7 +51,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             skin = new GUISkin();
-            color = Color.white;
             matrix = Matrix4x4.identity;
             current = new List<GuiEintrag>();
             last = new List<GuiEintrag>();

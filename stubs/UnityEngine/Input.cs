@@ -37,7 +37,6 @@ namespace UnityEngine
         public static DeviceOrientation deviceOrientation { get; internal set; } = DeviceOrientation.Portrait;
 
         public static bool GetMouseButtonDown(int button) => button == 0 && mouse;
-        public static bool GetMouseButton(int button) => button == 0 && mouse;
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 

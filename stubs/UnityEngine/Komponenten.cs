@@ -36,16 +36,12 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
         public Vector3 origin { get; set; }
         public Vector3 direction { get; set; }
-        public Vector3 GetPoint(float distance) => origin + direction * distance;
         public override string ToString() => $"Origin: {origin}, Dir: {direction}";
     }
 
     public struct RaycastHit
     {
         public Transform transform { get; internal set; }
-        public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -61,10 +57,10 @@ namespace UnityEngine
             foreach (var g in Engine.objects)
             {
                 if (g.destroyed || !g.activeInHierarchy) continue;
-                Collider col = null;
+                bool box = false;
                 foreach (var c in g.comps)
-                    if (c is BoxCollider b && b.enabled) { col = b; break; }
-                if (col is null) continue;
+                    if (c is BoxCollider b && b.enabled) { box = true; break; }
+                if (!box) continue;
                 Vector3 p = g.tr.position, s = g.tr.lossyScale;
                 Vector3 o = ray.origin, d = ray.direction;
                 float dist = 0f;
@@ -78,7 +74,7 @@ namespace UnityEngine
                 if (found && p.y <= bestY) continue;
                 found = true;
                 bestY = p.y;
-                hitInfo = new RaycastHit { transform = g.tr, collider = col, point = new Vector3(at.x, p.y, at.z), distance = dist };
+                hitInfo = new RaycastHit { transform = g.tr };
             }
             return found;
         }
@@ -133,7 +129,6 @@ namespace UnityEngine
         bool playing;
         float endTime;
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
         public bool isPlaying => playing && Time.time < endTime;
 
         public void Play()

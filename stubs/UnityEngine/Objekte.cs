@@ -53,12 +53,8 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public static Object Instantiate(Object original) => Engine.Clone(original, false, default, default);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Engine.Clone(original, true, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, false, default, default);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            (T)Engine.Clone(original, true, position, rotation);
+            Engine.Clone(original, position, rotation);
     }
 
     public sealed class GameObject : Object
@@ -131,18 +127,6 @@ namespace UnityEngine
             foreach (var c in comps) if (c is T t) return t;
             return default;
         }
-        public T GetComponentInChildren<T>()
-        {
-            if (!activeInHierarchy) return default;
-            T t = GetComponent<T>();
-            if (t != null) return t;
-            foreach (var k in tr.kids)
-            {
-                t = k.go.GetComponentInChildren<T>();
-                if (t != null) return t;
-            }
-            return default;
-        }
 
         // Active objects only; "Parent/Child" paths go through the hierarchy.
         public static GameObject Find(string name) => Engine.FindObject(name);
@@ -167,7 +151,6 @@ namespace UnityEngine
         public Component GetComponent(string type) => go.GetComponent(type);
         public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
-        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 
         // Clears engine state in a copy made by Instantiate.
         internal virtual void ResetCopy() { }
@@ -189,8 +172,6 @@ namespace UnityEngine
             Engine.AddInvoke(this, methodName, time, repeatRate < 0f ? 0f : repeatRate);
         public void CancelInvoke() => Engine.CancelInvokes(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvokes(this, methodName);
-        public bool IsInvoking() => Engine.HasInvoke(this, null);
-        public bool IsInvoking(string methodName) => Engine.HasInvoke(this, methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName)
@@ -199,7 +180,6 @@ namespace UnityEngine
             if (!found) Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
             return r is IEnumerator e ? StartCoroutine(e) : new Coroutine { done = true };
         }
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
     }
 
     // Handle of a running coroutine; yield it to wait until it finished.

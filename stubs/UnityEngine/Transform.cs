@@ -1,10 +1,9 @@
 // Stand-in for the game engine: Transform (hierarchy, local/world position, rotation, scale).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 lp;
         internal Quaternion lr = Quaternion.identity;
@@ -49,26 +48,6 @@ namespace UnityEngine
             return false;
         }
 
-        public int childCount => kids.Count;
-        public Transform GetChild(int index) => kids[index];
-
-        // Direct child by name, "a/b" goes deeper.
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                if (part.Length == 0) continue;
-                Transform next = null;
-                foreach (var k in t.kids) if (k.go.name == part) { next = k; break; }
-                if (next is null) return null;
-                t = next;
-            }
-            return t;
-        }
-
-        public IEnumerator GetEnumerator() => new List<Transform>(kids).GetEnumerator();
-
         // ---- position, rotation, scale ----
         public Vector3 localPosition { get => lp; set => lp = value; }
         public Quaternion localRotation { get => lr; set => lr = value.Normalized(); }
@@ -92,37 +71,17 @@ namespace UnityEngine
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 
-        public Vector3 TransformPoint(Vector3 p) => LocalToWorld.MultiplyPoint(p);
-        public Vector3 InverseTransformPoint(Vector3 p) => LocalToWorld.Inverse().MultiplyPoint(p);
-
         // ---- movement ----
-        public void Translate(Vector3 t) => Translate(t, Space.Self);
-        public void Translate(Vector3 t, Space relativeTo)
-        {
-            position = position + (relativeTo == Space.Self ? rotation * t : t);
-        }
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-        public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
+        // Along the own axes.
+        public void Translate(Vector3 t) => position = position + rotation * t;
+        public void Rotate(Vector3 eulers) => localRotation = lr * Quaternion.Euler(eulers);
 
-        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
-        public void Rotate(Vector3 eulers, Space relativeTo) => Turn(Quaternion.Euler(eulers), relativeTo);
-        public void Rotate(float x, float y, float z) => Turn(Quaternion.Euler(x, y, z), Space.Self);
-        public void Rotate(Vector3 axis, float angle) => Turn(Quaternion.AngleAxis(angle, axis), Space.Self);
-        public void Rotate(Vector3 axis, float angle, Space relativeTo) => Turn(Quaternion.AngleAxis(angle, axis), relativeTo);
-        void Turn(Quaternion q, Space relativeTo)
-        {
-            if (relativeTo == Space.Self) localRotation = lr * q;
-            else rotation = q * rotation;
-        }
-
-        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-        public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        public void LookAt(Transform target) => LookAt(target.position);
+        public void LookAt(Vector3 worldPosition)
         {
             Vector3 d = worldPosition - position;
             if (d.magnitude < 1e-6f) return;
-            rotation = Quaternion.LookRotation(d, worldUp);
+            rotation = Quaternion.LookRotation(d, Vector3.up);
         }
     }
 }
