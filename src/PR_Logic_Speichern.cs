@@ -36,9 +36,8 @@ public class PR_Logic_Speichern : MonoBehaviour
     {
         PR_Logic_Spiel Spiel = Logic_Spiel;
         PR_Logic_Stein Stein = Logic_Stein;
-        string[] Pool = Array.ConvertAll(Stein.Stein_Pool, Wert => Wert.ToString());
         PlayerPrefs.SetString(Schluessel(Modus, Stufe), string.Join("|", new string[] {
-            Liste(Stein.Stein_Index), Liste(Stein.Start_Steine_Index), string.Join(",", Pool),
+            Liste(Stein.Stein_Index), Liste(Stein.Start_Steine_Index), string.Join(",", Stein.Stein_Pool),
             Spiel.Stein_Wert_ID.ToString(), Spiel.Punkte.ToString(), Spiel.Credit.ToString(), Spiel.Level_Wert_ID.ToString(),
             ((int)Spiel.Verbrauchtezeit).ToString(), ((int)Mathf.Max(0, Spiel.Restzeit - Time.time)).ToString() }));
     }

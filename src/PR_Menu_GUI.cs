@@ -44,7 +44,9 @@ public class PR_Menu_GUI : MonoBehaviour
 
     void Update()
     {
-        Istonline = highscoreelement.inet[8] != null && System.Array.TrueForAll(highscoreelement.inet, Liste => Liste.m_funktioniert && Liste.m_Rohtext != string.Empty);
+        Istonline = highscoreelement.inet[8] != null;
+        for (int i = 0; Istonline && i < highscoreelement.inet.Length; i++)
+            Istonline = highscoreelement.inet[i].m_funktioniert && highscoreelement.inet[i].m_Rohtext != string.Empty;
         if (Menu_Screen_ID != 98) return;
         // Level-Test: der Editor-Level wird im Clear-Modus gespielt, danach kommt der Editor zurueck
         if (Logic_Spiel.Level_Test)
