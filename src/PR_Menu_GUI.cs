@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Hauptmenue auf GUI_Token. Screens: 1 Menue, 2 Schwierigkeit waehlen, 3 Highscore, 98 Editor bzw.
-/// Level-Test, 99 im Spiel (dann zeichnet PR_InGame_GUI).
+/// Hauptmenue auf GUI_Token. Screens: 1 Menue, 2 Schwierigkeit waehlen, 3 Highscore, 4 Optionen,
+/// 5 Spieleliste (Werbung), 98 Editor bzw. Level-Test, 99 im Spiel (dann zeichnet PR_InGame_GUI).
 /// </summary>
 public class PR_Menu_GUI : MonoBehaviour
 {
@@ -22,6 +22,11 @@ public class PR_Menu_GUI : MonoBehaviour
     private PR_Label Label = new PR_Label(false);
     private PR_Button Knopf = new PR_Button(false);
     private int Gewaehlter_Modus;
+    private Werbung werbung;
+    private WerbeScroll Pfeil_Links;
+    private WerbeScroll Pfeil_Rechts;
+    private PR_BildButton Banner = new PR_BildButton();
+    private int Banner_Nr;
 
     void Start()
     {
@@ -37,8 +42,11 @@ public class PR_Menu_GUI : MonoBehaviour
 
         pr_Sprache.StartSprache();
         FindObjectOfType<PR_Musik>().StarteSound(PR_Settings.VersArt == PR_Settings.Art.Weihnachten);
-        Werbung werbung = (Werbung)GameObject.Find("WerbeBox").GetComponent("Werbung");
+        werbung = (Werbung)GameObject.Find("WerbeBox").GetComponent("Werbung");
         werbung.StartCoroutine(werbung.StartWerbung());
+        Pfeil_Links = new WerbeScroll();
+        Pfeil_Links.m_links = true;
+        Pfeil_Rechts = new WerbeScroll();
         FindObjectOfType<Performance>().MobileEinsparungen();
     }
 
@@ -131,6 +139,16 @@ public class PR_Menu_GUI : MonoBehaviour
                 }
                 if (Knopf_Zeichnen(3, pr_Sprache.Text(4))) zum_Menu(3);
                 if (Knopf_Zeichnen(4, pr_Sprache.Text(5))) Editor_Starten(0);
+                if (Knopf_Zeichnen(5, pr_Sprache.Text(17))) zum_Menu(4);
+                if (Knopf_Zeichnen(6, pr_Sprache.Text(18))) zum_Menu(5);
+                // Performance setzt keinOriginal, wenn die Echtheitspruefung verneint
+                if (keinOriginal)
+                {
+                    Label.m_Groesse = new Rect(0, Screen.height * 0.9f, Screen.width, Screen.height * 0.05f);
+                    Label.m_Text = pr_Sprache.Text(19);
+                    Label.m_Fontgr = GetFontgroesse() - 1;
+                    Label.Paint();
+                }
                 break;
             case 2:
                 Ueberschrift(pr_Sprache.Text(1 + Gewaehlter_Modus) + " - " + pr_Sprache.Text(6));
@@ -151,10 +169,67 @@ public class PR_Menu_GUI : MonoBehaviour
             case 3:
                 Highscore_Zeichnen();
                 break;
+            case 4:
+                Optionen_Zeichnen();
+                break;
+            case 5:
+                Spieleliste_Zeichnen();
+                break;
             case 99:
                 if (Logic_Spiel.InGame) Anzeige_Zeichnen();
                 break;
         }
+    }
+
+    // Ein Knopf je Option mit Name und Wert; ein Klick schaltet weiter und speichert (Option n unter n+1)
+    private void Optionen_Zeichnen()
+    {
+        if (Knopf_Zeichnen(-1, pr_Sprache.Text(20) + ": " + pr_Sprache.Text(31))) pr_Sprache.Sprache_Aendern((pr_Sprache.Sprach_ID + 1) % 7);
+        if (Schalter(0, 21, ref pr_Optionen.Musik, 0, 9))
+        {
+            if (pr_Optionen.Musik == 0) FindObjectOfType<PR_Musik>().StarteSounds();
+            else FindObjectOfType<PR_Musik>().StopSounds();
+        }
+        Schalter(1, 22, ref pr_Optionen.Effekte, 0, 4);
+        Schalter(2, 23, ref pr_Optionen.SprachHilfe, 0, 7);
+        Schalter(3, 24, ref pr_Optionen.Vibration, 1, 2);
+        Schalter(4, 25, ref pr_Optionen.Doppelklick, 1, 1);
+        Schalter(5, 26, ref pr_Optionen.Hintergrund, -1, 5);
+        Schalter(6, 27, ref pr_Optionen.Animationen, 1, 6);
+        if (Knopf_Zeichnen(7, pr_Sprache.Text(15)) || Input.GetKeyDown(KeyCode.Escape)) zum_Menu(1);
+    }
+
+    // Wert 0 oder 1; An ist der Wert fuer "an", bei -1 steht die Nummer (Hintergrund 1 oder 2)
+    private bool Schalter(int Zeile, int Text_ID, ref int Wert, int An, int Option)
+    {
+        string Anzeige = An < 0 ? (Wert + 1).ToString() : pr_Sprache.Text(Wert == An ? 28 : 29);
+        if (!Knopf_Zeichnen(Zeile, pr_Sprache.Text(Text_ID) + ": " + Anzeige)) return false;
+        Wert = 1 - Wert;
+        pr_Optionen.Config_Write(Option);
+        return true;
+    }
+
+    // Oben die Top-Werbung, darunter ein Spielebanner zwischen den Pfeilen; ein Klick oeffnet den Link
+    private void Spieleliste_Zeichnen()
+    {
+        if (werbung.Fehler) Ueberschrift(pr_Sprache.Text(16));
+        else
+        {
+            Banner.m_Bild = werbung.TopWerbung;
+            Banner.m_Groesse = new Rect(Screen.width * 0.1f, Screen.height * 0.05f, Screen.width * 0.8f, Screen.height * 0.2f);
+            if (Banner.Paint()) Application.OpenURL(werbung.TopWerbungLink);
+            Pfeil_Links.m_Groesse = new Rect(0, Screen.height * 0.35f, Screen.width * 0.1f, Screen.height * 0.2f);
+            if (Pfeil_Links.Paint() && Banner_Nr > 0) Banner_Nr--;
+            Pfeil_Rechts.m_Groesse = new Rect(Screen.width * 0.9f, Screen.height * 0.35f, Screen.width * 0.1f, Screen.height * 0.2f);
+            if (Pfeil_Rechts.Paint() && Banner_Nr + 1 < werbung.TAnzahl) Banner_Nr++;
+            if (Banner_Nr < werbung.TAnzahl)
+            {
+                Banner.m_Bild = werbung.spielebanner[Banner_Nr];
+                Banner.m_Groesse = new Rect(Screen.width * 0.1f, Screen.height * 0.35f, Screen.width * 0.8f, Screen.height * 0.2f);
+                if (Banner.Paint()) Application.OpenURL(werbung.spielebannerLink[Banner_Nr]);
+            }
+        }
+        if (Knopf_Zeichnen(7, pr_Sprache.Text(15)) || Input.GetKeyDown(KeyCode.Escape)) zum_Menu(1);
     }
 
     // Punkte und Credit waehrend des Spiels

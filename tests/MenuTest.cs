@@ -46,4 +46,33 @@ public class MenuTest
         Spielstart.Knopf("Close");
         Assert.Equal(1, Spielstart.Menu.Menu_Screen_ID);
     }
+
+    [Fact]
+    public void Optionen_schalten_weiter_werden_gespeichert_und_gelten_nach_Neustart()
+    {
+        Spielstart.Starten();
+        Engine.Run(1);
+        Assert.True(Spielstart.Komponente<AudioSource>("Musik").isPlaying);
+        Spielstart.Knopf("Options");
+        Spielstart.Knopf("Language: English");
+        Spielstart.Knopf("Muziek: aan");
+        Spielstart.Knopf("Trillen: aan");
+        Assert.False(Spielstart.Komponente<AudioSource>("Musik").isPlaying);
+        Assert.True(Spielstart.Gezeigt("Trillen: uit"));
+        Spielstart.Knopf("Terug");
+
+        Spielstart.Starten(false);
+        Engine.Run(1);
+        Assert.True(Spielstart.Gezeigt("Opties"));
+        Assert.False(Spielstart.Komponente<AudioSource>("Musik").isPlaying);
+        Assert.Equal(0, Spielstart.Komponente<PR_Optionen>("GUI_Token").Vibration);
+    }
+
+    [Fact]
+    public void Menue_zeigt_den_Hinweis_wenn_die_Kopie_nicht_das_Original_ist()
+    {
+        Spielstart.Starten();
+        Assert.True(Spielstart.Menu.keinOriginal);
+        Assert.True(Spielstart.Gezeigt("This copy is not the original one from the store."));
+    }
 }

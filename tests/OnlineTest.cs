@@ -59,6 +59,26 @@ public class OnlineTest : IDisposable
         Assert.Equal(2, werbung.TAnzahl);
         Assert.NotNull(werbung.TopWerbung);
         Assert.Equal("spiel2.png", werbung.spielebannerName[1]);
+
+        // Die Spieleliste im Menue: Pfeil rechts blaettert, ein Klick auf das Banner oeffnet seinen Link
+        Spielstart.Knopf("More games");
+        Assert.True(Spielstart.Gezeigt("spiel1.png"));
+        System.IO.TextWriter Konsole = Console.Out;
+        System.IO.StringWriter Ausgabe = new System.IO.StringWriter();
+        Console.SetOut(Ausgabe);
+        foreach (float x in new[] { 0.95f, 0.5f })
+        {
+            Engine.Click(Screen.width * x, Screen.height * 0.45f);
+            Engine.Frame();
+        }
+        Console.SetOut(Konsole);
+        Assert.True(Spielstart.Gezeigt("spiel2.png"));
+        Assert.Contains("[OpenURL] http://www.publisher.example/spiel2", Ausgabe.ToString());
+
+        Server.Stop();
+        Verbinden(false);
+        Spielstart.Knopf("More games");
+        Assert.True(Spielstart.Gezeigt("Offline"));
     }
 
     [Fact]
