@@ -619,7 +619,8 @@ public class PR_InGame_GUI : MonoBehaviour
 		ZS_Label.Paint();
 		if (SVER_Button2.Paint() || Input.GetKeyDown(KeyCode.Escape))
 		{
-			Menu_GUI.zum_Menu(1);
+			Menu_GUI.zum_Menu(Logic_Spiel.Level_Test ? 98 : 1);
+			Logic_Spiel.Level_Test = false;
 			Menu_GUI.Letzter_Modus();
 			Nullstellen();
 			Menu_GUI.Logic_Speichern.Speicher_Leeren(Logic_Spiel.Modus, Logic_Spiel.Schwierigkeitsstufe);

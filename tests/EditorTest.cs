@@ -55,4 +55,34 @@ public class EditorTest
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(0, Spielstart.Spiel.Level_Wert_ID);
     }
+
+    [Fact]
+    public void Level_Test_des_letzten_Levels_fuehrt_ueber_Menu_zurueck_in_den_Editor()
+    {
+        Spielstart.Starten();
+        Spielstart.Knopf("Level editor");
+        for (int i = 0; i < 3; i++)
+        {
+            Engine.Click(200, 50);
+            Engine.Frame();
+        }
+        Spielstart.Knopf("Edit");
+        Spielstart.Tippen("Feld[2:4]");
+        Spielstart.Knopf("Speichern");
+        Spielstart.Knopf("Spielen");
+        Engine.Run(0.5f);
+        for (int x = 1; x < 12; x++) if (x != 2) Spielstart.Stein.Geziehlt_Stein_Setzen(x, 4, 74);
+        Spielstart.Spiel.Stein_Wert_ID = Spielstart.Stein.Naechster_Stein(5);
+        Spielstart.Tippen("Feld[12:4]");
+        Engine.Run(2);
+        Assert.Equal(9, Spielstart.Spiel.Spielphase);
+
+        Spielstart.Knopf("OK");
+        Spielstart.Knopf("Menu");
+        Assert.Equal("Editor", Spielstart.Spiel.Modus);
+        Assert.Equal(3, Spielstart.Spiel.Level_Wert_ID);
+        Assert.False(Spielstart.Spiel.Level_Test);
+        Assert.Equal(1f, Time.timeScale);
+        Spielstart.Knopf("Edit");
+    }
 }
