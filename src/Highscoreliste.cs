@@ -89,8 +89,8 @@ public class Highscoreliste
 	}
 	
 	/// <summary>
-	/// Each line is expected as "name|score|date"; a line with fewer than two fields or a
-	/// non-numeric score throws, so a trailing newline in the reply breaks parsing.
+	/// Each line is expected as "name|score|date"; a line with fewer than three fields, such as the
+	/// empty one after a trailing newline, is skipped and leaves its slot as it was.
 	/// </summary>
 	public void GetWertevonInetText()
 	{
@@ -114,6 +114,7 @@ public class Highscoreliste
 		{
 			string[] tWerte = new string[5];
 			tWerte = Zeilenarray[eZaehler].Split("|"[0]);
+			if (tWerte.Length < 3) continue;
 			Element[eZaehler].m_Score = int.Parse(tWerte[1]);
 			Element[eZaehler].m_Name = tWerte[0];
 			Element[eZaehler].m_Datum = tWerte[2];

@@ -79,7 +79,7 @@ public class PR_Hase : MonoBehaviour {
             return;
         }
 
-        if (!Hase.GetComponent<Renderer>().enabled) Hase.GetComponent<Renderer>().enabled = true;
+        if (!Hase.GetComponent<Renderer>().enabled && Phase != 8) Hase.GetComponent<Renderer>().enabled = true;
 
         switch (Phase)
         {
@@ -120,9 +120,8 @@ public class PR_Hase : MonoBehaviour {
                     break;
             case 7:
                     myTransform.Translate(new Vector3(0, 0, Time.deltaTime * 1f));
-                    // In phase 7 the hare only hides on arrival; it stays in this phase until Lauf
-                    // is called again.
-                    if (Vector3.Distance(myTransform.position, ZielObjekt.transform.position) < 0.5) Hase.GetComponent<Renderer>().enabled = false;
+                    // On arrival the hare hides and rests in phase 8 until Lauf is called again.
+                    if (Vector3.Distance(myTransform.position, ZielObjekt.transform.position) < 0.5) { Hase.GetComponent<Renderer>().enabled = false; Phase = 8; }
                     break;
         }
     }

@@ -775,7 +775,7 @@ public class PR_InGame_GUI : MonoBehaviour
 		PR_BildButton verschiebenButton = new PR_BildButton();
 		verschiebenButton.m_Bild = GUI_Token.Icon[12];
 		verschiebenButton.m_Groesse = new Rect(Screen.width / 2 + GUI_Token.GGO / 2f * GUI_Token.GU, 0f, segmentBreite / 2f, GUI_Token.GGO * GUI_Token.GU);
-		verschiebenButton.m_Text = "V: ";
+		verschiebenButton.m_Text = logicLevel.Verschieben ? "M:" + logicLevel.Verschieben_ID : "V: ";
 		PR_BildButton backButton = new PR_BildButton();
 		backButton.m_Bild = GUI_Token.Icon[12];
 		backButton.m_Groesse = new Rect(Screen.width / 2 + GUI_Token.GGO / 2f * GUI_Token.GU + segmentBreite / 2f, 0f, segmentBreite / 2f, GUI_Token.GGO * GUI_Token.GU);

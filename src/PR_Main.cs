@@ -28,13 +28,15 @@ public class PR_Main : MonoBehaviour
     /// Last seen resolution, compared each frame in Update to detect a rotation or a change of
     /// resolution.
     /// </summary>
-    private int Screen_Width = Screen.width;
-    private int Screen_Height = Screen.height;        
+    private int Screen_Width;
+    private int Screen_Height;        
 
 
     // Use this for initialization
 	void Awake()
     {
+        Screen_Width = Screen.width;
+        Screen_Height = Screen.height;
         // Screens with 1080 pixels or more on either side get the larger font setting 4.
         if (Screen.width >= 1080 || Screen.height >= 1080)
         {

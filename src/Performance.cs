@@ -75,9 +75,9 @@ public class Performance : MonoBehaviour
 		string sBetriebssystem = SystemInfo.operatingSystem;
 		
 		string sBS = string.Empty; // Speicher für Sting Kapselung
-		// Throws if the OS string is shorter than 12 characters; the first 12 are enough to tell
-		// "Android OS 1" and "Android OS 2".
-		sBS = sBetriebssystem.Substring(0,12);
+		// The first 12 characters are enough to tell "Android OS 1" and "Android OS 2"; a shorter
+		// OS string is taken whole.
+		sBS = sBetriebssystem.Substring(0, Mathf.Min(12, sBetriebssystem.Length));
 		
 		ToDebug = SystemInfo.deviceModel;
 		dasGeraet = ToDebug;

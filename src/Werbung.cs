@@ -54,7 +54,7 @@ public class Werbung : MonoBehaviour
         {
             WebText = "Error: " + www.error;
             Fehler = true;
-            yield return true;
+            yield break;
         }
         else
         {
@@ -98,7 +98,7 @@ public class Werbung : MonoBehaviour
     public IEnumerator LadeWerbung()
     {
         if (fertig)
-            yield return true;
+            yield break;
         TAnzahl = 0;
         if (sprache.Sprach_ID == 0)
             URL = "http://www.adserver.example/HandySpiele/Banner/de/";

@@ -19,7 +19,10 @@ public class GrafikTest
     [Fact]
     public void Kleiner_unbekannter_Bildschirm_spart_Tiere_ein_grosser_nicht()
     {
+        string Betriebssystem = SystemInfo.operatingSystem;
+        SystemInfo.operatingSystem = "iOS 9.3";
         Spielstart.Starten(true, 480, 800);
+        SystemInfo.operatingSystem = Betriebssystem;
         Assert.Null(GameObject.Find("Tiere"));
         Assert.Null(GameObject.Find("LaufPunkte"));
         Assert.Equal(2, Spielstart.Komponente<PR_Optionen>("GUI_Token").Grafikquali);
@@ -27,6 +30,21 @@ public class GrafikTest
         Spielstart.Starten(true, 720, 1280);
         Assert.NotNull(GameObject.Find("Tiere"));
         Assert.Equal(0, Spielstart.Komponente<PR_Optionen>("GUI_Token").Grafikquali);
+    }
+
+    [Fact]
+    public void Hase_bleibt_am_Ziel_verborgen_stehen()
+    {
+        Spielstart.Starten();
+        Spielstart.Komponente<PR_Optionen>("GUI_Token").Hintergrund = 5;
+        Engine.Run(1);
+        PR_Hase Hase = Spielstart.Komponente<PR_Hase>("Hase");
+        Hase.Lauf();
+        Engine.Run(45);
+        Vector3 Ziel = Hase.transform.position;
+        Engine.Run(2);
+        Assert.False(Hase.GetComponent<Renderer>().enabled);
+        Assert.Equal(Ziel, Hase.transform.position);
     }
 
     [Fact]

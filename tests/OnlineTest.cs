@@ -48,6 +48,14 @@ public class OnlineTest : IDisposable
         Spielstart.Knopf("Highscore");
         Assert.True(Spielstart.Gezeigt("Online highscore"));
         Assert.Equal(1, Anzahl_gezeigt("10.000"));
+
+        // Antwort mit Zeilenumbruch am Ende: die leere letzte Zeile laesst ihren Platz wie er war
+        Highscoreliste Liste = Spielstart.Menu.highscoreelement.inet[0];
+        string Zweiter = Liste.Element[1].m_Name;
+        Liste.m_Rohtext = "Anna|140|13.12.2026\n";
+        Liste.LadeHighscore();
+        Assert.Equal("Anna", Liste.Element[0].m_Name);
+        Assert.Equal(Zweiter, Liste.Element[1].m_Name);
     }
 
     [Fact]
@@ -103,6 +111,7 @@ public class OnlineTest : IDisposable
         Server.Stop();
         Verbinden(false);
         Assert.False(Spielstart.Menu.Istonline);
+        Assert.False(Spielstart.Menu.highscoreelement.inet[0].m_funktioniert);
         Spielstart.Modus_Starten("Classic");
         Spielstart.Spiel.Punkte = 30500;
         Spielstart.Spiel.Credit = 1;

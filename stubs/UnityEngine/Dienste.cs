@@ -93,7 +93,7 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceModel => "PC " + Environment.MachineName;
-        public static string operatingSystem => RuntimeInformation.OSDescription.PadRight(12);
+        public static string operatingSystem { get; set; } = RuntimeInformation.OSDescription;
     }
 
     public static class Handheld
