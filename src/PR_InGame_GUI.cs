@@ -156,22 +156,22 @@ public class PR_InGame_GUI : MonoBehaviour
 	/// </summary>
 	public void PMatrix(bool recalc = true)
 	{
-		float referenzLang = 1920f;
-		float referenzKurz = 1080f;
+		float referenzLang = GUIToken.native_width;
+		float referenzKurz = GUIToken.native_height;
 		if (recalc)
 		{
-			if ((float)Screen.height > (float)Screen.width)
+			if (Screen.height > Screen.width)
 			{
-				height_ratio = (float)Screen.height / referenzLang;
-				width_ratio = (float)Screen.width / referenzKurz;
+				height_ratio = Screen.height / referenzLang;
+				width_ratio = Screen.width / referenzKurz;
 			}
 			else
 			{
-				height_ratio = (float)Screen.height / referenzKurz;
-				width_ratio = (float)Screen.width / referenzLang;
+				height_ratio = Screen.height / referenzKurz;
+				width_ratio = Screen.width / referenzLang;
 			}
 		}
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0f, 0f, 0f), Quaternion.identity, new Vector3(width_ratio, height_ratio, 1f));
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(width_ratio, height_ratio, 1f));
 	}
 
 	private void PaintTimePop()
@@ -320,13 +320,13 @@ public class PR_InGame_GUI : MonoBehaviour
 		int hoehe = 0;
 		int versatz = 0;
 		Menu_GUI.GetAufloesungMase(ref breite, ref hoehe, ref versatz);
-		if ((float)Screen.width > (float)Screen.height)
+		if (Screen.width > Screen.height)
 		{
-			breite = (int)((float)breite * 1.3f);
+			breite = (int)(breite * 1.3f);
 		}
 		else if (Screen.width < 500)
 		{
-			breite = (int)((float)breite * 1.2f);
+			breite = (int)(breite * 1.2f);
 		}
 		if (Screen.width > Screen.height && Screen.width <= 1024)
 		{
@@ -337,12 +337,12 @@ public class PR_InGame_GUI : MonoBehaviour
 			hoehe *= 3;
 		}
 		// Same box sizing as PaintSPop, but the body label here is only one box high.
-		ZS_Label.m_Groesse = new Rect(Screen.width / 2 - breite / 2, Screen.height / 2 - (float)hoehe / 2.15f + hoehe / 10, breite, hoehe);
-		ZS_ULabel.m_Groesse = new Rect(Screen.width / 2 - breite / 2, Screen.height / 2 - (float)hoehe / 2.15f + hoehe / 20, breite, hoehe);
+		ZS_Label.m_Groesse = new Rect(Screen.width / 2 - breite / 2, Screen.height / 2 - hoehe / 2.15f + hoehe / 10, breite, hoehe);
+		ZS_ULabel.m_Groesse = new Rect(Screen.width / 2 - breite / 2, Screen.height / 2 - hoehe / 2.15f + hoehe / 20, breite, hoehe);
 		ZS_Label.m_Groesse.yMin = ZS_ULabel.m_Groesse.yMin;
 		ZS_Label.m_Groesse.yMax = ZS_ULabel.m_Groesse.yMax;
-		ZS_Button.m_Groesse = new Rect(Screen.width / 2 - breite / 3, Screen.height / 2 + (float)hoehe / 1.7f, (float)breite / 1.5f, (float)hoehe / 4f);
-		GUI.DrawTexture(new Rect(Screen.width / 2 - (float)breite * 1.3f / 2f, Screen.height / 2 - hoehe / 2, (float)breite * 1.3f, (float)hoehe * 1.5f), GUI_Token.Screen_BG);
+		ZS_Button.m_Groesse = new Rect(Screen.width / 2 - breite / 3, Screen.height / 2 + hoehe / 1.7f, breite / 1.5f, hoehe / 4f);
+		GUI.DrawTexture(new Rect(Screen.width / 2 - breite * 1.3f / 2f, Screen.height / 2 - hoehe / 2, breite * 1.3f, hoehe * 1.5f), GUI_Token.Screen_BG);
 		switch (Logic_Spiel.Spielphase)
 		{
 		case 7:
@@ -453,7 +453,7 @@ public class PR_InGame_GUI : MonoBehaviour
 		if (!H_geprueft)
 		{
 			HPosition = Menu_GUI.highscoreelement.local[Menu_GUI.GetTrackNr()].ListenPosition(Logic_Spiel.Punkte, false);
-			HPositionInet = ((!Menu_GUI.highscoreelement.inet[Menu_GUI.GetTrackNr()].m_funktioniert) ? 0 : Menu_GUI.highscoreelement.inet[Menu_GUI.GetTrackNr()].ListenPosition(Logic_Spiel.Punkte, false));
+			HPositionInet = Menu_GUI.highscoreelement.inet[Menu_GUI.GetTrackNr()].m_funktioniert ? Menu_GUI.highscoreelement.inet[Menu_GUI.GetTrackNr()].ListenPosition(Logic_Spiel.Punkte, false) : 0;
 			H_geprueft = true;
 			if (HPosition != 0 || HPositionInet != 0)
 			{
@@ -665,11 +665,11 @@ public class PR_InGame_GUI : MonoBehaviour
 		else
 		{
 			float abstand = 25f * GUI_Token.GU;
-			float width2 = (Breite - 3f * abstand) / 2f;
-			Neustart_Button.m_Groesse = new Rect(Screen.width / 2 - Breite / 2f + abstand, Screen.height / 2 + Hoehe / 1.7f, width2, Hoehe / 4f);
+			float width = (Breite - 3f * abstand) / 2f;
+			Neustart_Button.m_Groesse = new Rect(Screen.width / 2 - Breite / 2f + abstand, Screen.height / 2 + Hoehe / 1.7f, width, Hoehe / 4f);
 			Neustart_Button.m_klein = true;
 			Neustart_Button.m_Text = Menu_GUI.pr_Sprache.Text(89);
-			Menu_Button.m_Groesse = new Rect(Screen.width / 2 + abstand / 2f, Screen.height / 2 + Hoehe / 1.7f, width2, Hoehe / 4f);
+			Menu_Button.m_Groesse = new Rect(Screen.width / 2 + abstand / 2f, Screen.height / 2 + Hoehe / 1.7f, width, Hoehe / 4f);
 			Menu_Button.m_klein = true;
 			if (Neustart_Button.Paint())
 			{
@@ -708,20 +708,20 @@ public class PR_InGame_GUI : MonoBehaviour
 				if (Logic_Spiel.Modus == "Clear")
 				{
 					// A difficulty outside 0 to 2 leaves the label part of the description empty.
-					string text = string.Empty;
+					string stufenText = string.Empty;
 					switch (Logic_Spiel.Schwierigkeitsstufe)
 					{
 					case 0:
-						text = Menu_GUI.pr_Sprache.Text(70);
+						stufenText = Menu_GUI.pr_Sprache.Text(70);
 						break;
 					case 1:
-						text = Menu_GUI.pr_Sprache.Text(71);
+						stufenText = Menu_GUI.pr_Sprache.Text(71);
 						break;
 					case 2:
-						text = Menu_GUI.pr_Sprache.Text(72);
+						stufenText = Menu_GUI.pr_Sprache.Text(72);
 						break;
 					}
-					Menu_GUI.Logic_Speichern.Speicherstand_Beschreibung[Logic_Spiel.Schwierigkeitsstufe] = string.Empty + text + ": " + Menu_GUI.pr_Sprache.Text(77) + ": " + (Logic_Spiel.Level_Wert_ID + 1) + " / 0";
+					Menu_GUI.Logic_Speichern.Speicherstand_Beschreibung[Logic_Spiel.Schwierigkeitsstufe] = stufenText + ": " + Menu_GUI.pr_Sprache.Text(77) + ": " + (Logic_Spiel.Level_Wert_ID + 1) + " / 0";
 					Logic_Spiel.Credit = Logic_Spiel.Anfangs_Credit();
 					Logic_Spiel.Punkte = 0;
 					Logic_Spiel.Spielphase = 0;
