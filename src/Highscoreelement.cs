@@ -61,10 +61,7 @@ public class Highscoreelement : MonoBehaviour
         }
         else
         {
-            HListeText = string.Empty;
-            string BefehlDaten = System.Text.Encoding.UTF8.GetString(www.bytes);
-            HListeText = BefehlDaten;
-            HListeText = Hilfsfunktionen.Entschl(HListeText);
+            HListeText = Hilfsfunktionen.Entschl(System.Text.Encoding.UTF8.GetString(www.bytes));
         }
         www = null;
 
@@ -75,8 +72,7 @@ public class Highscoreelement : MonoBehaviour
 
     public IEnumerator RestListevonInetText(Highscoreliste dIListe, string name, int punkte)
     {
-        string num = dIListe.m_InetID.ToString();
-        string text = "art=reset_hs&id=" + num + "&pseudo=" + name + "&punkte=" + punkte.ToString();
+        string text = "art=reset_hs&id=" + dIListe.m_InetID.ToString() + "&pseudo=" + name + "&punkte=" + punkte.ToString();
         string temp = "data="+Hilfsfunktionen.Verschl(text);
 
         string URL = Web + "/hiscore.php?" + temp;

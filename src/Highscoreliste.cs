@@ -95,9 +95,8 @@ public class Highscoreliste
 	public void GetWertevonInetText()
 	{
 		// Zwischenspeicher
-		string[] Zeilenarray = new string[110];
 		// Zerlege Text in Sätzen
-		Zeilenarray = m_Rohtext.Split("\n"[0]);
+		string[] Zeilenarray = m_Rohtext.Split("\n"[0]);
 		
 		// Bei welchem Eintrag fängt die innere Schleife an?
 		int Anfang = Element.Length;
@@ -112,8 +111,7 @@ public class Highscoreliste
 		
 		for(int eZaehler = 0; eZaehler < Anfang; eZaehler++)
 		{
-			string[] tWerte = new string[5];
-			tWerte = Zeilenarray[eZaehler].Split("|"[0]);
+			string[] tWerte = Zeilenarray[eZaehler].Split("|"[0]);
 			if (tWerte.Length < 3) continue;
 			Element[eZaehler].m_Score = int.Parse(tWerte[1]);
 			Element[eZaehler].m_Name = tWerte[0];
@@ -387,9 +385,7 @@ public class Highscoreliste
 		// buttons.
 		float ystep = m_Groesse.height / (m_AnzeigeAnzahl+4);
 		
-		Rect hintergrund;
-		hintergrund = new Rect();
-		hintergrund = m_Groesse;
+		Rect hintergrund = m_Groesse;
 		hintergrund.yMax += ystep / 4;
 		GUI.DrawTexture(hintergrund, guiToken.blank);
 		

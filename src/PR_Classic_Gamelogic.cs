@@ -218,8 +218,7 @@ public class PR_Classic_Gamelogic : MonoBehaviour {
 				if(Reihenpunkte != 0)
 				{
 					Logic_Spiel.Punkte += Reihenpunkte;
-					string Temp = Reihenpunkte.ToString();
-					GameObjekt_Token.Punkte_Setzen(Logic_Spiel.Maus_x, Logic_Spiel.Maus_z, Temp);
+					GameObjekt_Token.Punkte_Setzen(Logic_Spiel.Maus_x, Logic_Spiel.Maus_z, Reihenpunkte.ToString());
 					Logic_Spiel.Spielphase = 6; // Gameover Prüfung
 				}
 			// If the row scores 0 the phase is not changed, so this step runs again on the next
@@ -228,9 +227,7 @@ public class PR_Classic_Gamelogic : MonoBehaviour {
 	
 		case 14: // Stein setzen
 				
-				GameObject Stein1 = GameObject.FindWithTag("Aktueller_Stein");
-				
-				Stein = (PR_Stein)Stein1.GetComponent("PR_Stein");
+				Stein = (PR_Stein)GameObject.FindWithTag("Aktueller_Stein").GetComponent("PR_Stein");
 				
 				// Waits in this phase each frame until the tile can be placed.
 				if(Stein.Plazieren(Logic_Spiel.Maus_x, Logic_Spiel.Maus_z))
@@ -242,7 +239,7 @@ public class PR_Classic_Gamelogic : MonoBehaviour {
 			break;
 		case 15: // Punkte für setzen des Steins erhalten
 				
-				string Temp2 = Anleg_Punkte.ToString();
+				string Punktetext = Anleg_Punkte.ToString();
                 
             if(Logic_Spiel.Schwierigkeitsstufe > 0 && Logic_Spiel.Anlegzeit > Time.time )
                     {
@@ -254,13 +251,12 @@ public class PR_Classic_Gamelogic : MonoBehaviour {
                                 
 						
                         Logic_Spiel.Punkte += Anleg_Punkte + SchnellPunkte; 
-                        string Temp3 = SchnellPunkte.ToString();
-                        GameObjekt_Token.Punkte_Setzen(Logic_Spiel.Maus_x, Logic_Spiel.Maus_z, Temp2 + "+" +Temp3);
+                        GameObjekt_Token.Punkte_Setzen(Logic_Spiel.Maus_x, Logic_Spiel.Maus_z, Punktetext + "+" + SchnellPunkte);
                     }
 					else
                     {
 						Logic_Spiel.Punkte += Anleg_Punkte;
-						GameObjekt_Token.Punkte_Setzen(Logic_Spiel.Maus_x, Logic_Spiel.Maus_z, Temp2);
+						GameObjekt_Token.Punkte_Setzen(Logic_Spiel.Maus_x, Logic_Spiel.Maus_z, Punktetext);
                     }
                 Logic_Spiel.Spielphase = 10;
 			break;
@@ -270,9 +266,7 @@ public class PR_Classic_Gamelogic : MonoBehaviour {
     
     private void Leeres_Feld_Abfang()
         {
-        bool temp = false;
-                    temp = Logic_Spiel.LeerFeld_Ueberpruefung();
-                        if(temp) 
+                        if(Logic_Spiel.LeerFeld_Ueberpruefung()) 
                             Logic_Spiel.Anfangs_Spielstein();
         }
 }

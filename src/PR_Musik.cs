@@ -29,28 +29,25 @@ public class PR_Musik : MonoBehaviour {
 		if (PR_Settings.VersArt == PR_Settings.Art.Ostern) {
 			AnzahlSounds = 4;			SoundArray = new AudioClip[AnzahlSounds];
 			ladenfertig = false;
-			AudioClip ac;
-			ac = (AudioClip)Resources.Load ("sound/9");			SoundArray [0] = ac;
-			ac = (AudioClip)Resources.Load ("sound/10");		SoundArray [1] = ac;
-			ac = (AudioClip)Resources.Load ("sound/11");		SoundArray [2] = ac;
-			ac = (AudioClip)Resources.Load ("sound/12");		SoundArray [3] = ac;
+			SoundArray [0] = (AudioClip)Resources.Load ("sound/9");
+			SoundArray [1] = (AudioClip)Resources.Load ("sound/10");
+			SoundArray [2] = (AudioClip)Resources.Load ("sound/11");
+			SoundArray [3] = (AudioClip)Resources.Load ("sound/12");
 		}else if(we == true){
 			AnzahlSounds = 4;			SoundArray = new AudioClip[AnzahlSounds];
 			ladenfertig = false;
-			AudioClip ac;
-			ac = (AudioClip)Resources.Load ("sound/FroehlicheWeih");			SoundArray [0] = ac;
-			ac = (AudioClip)Resources.Load ("sound/ohdu");				SoundArray [1] = ac;
-			ac = (AudioClip)Resources.Load ("sound/StilleNacht");		SoundArray [2] = ac;
-			ac = (AudioClip)Resources.Load ("sound/Tannenbaum");		SoundArray [3] = ac;
+			SoundArray [0] = (AudioClip)Resources.Load ("sound/FroehlicheWeih");
+			SoundArray [1] = (AudioClip)Resources.Load ("sound/ohdu");
+			SoundArray [2] = (AudioClip)Resources.Load ("sound/StilleNacht");
+			SoundArray [3] = (AudioClip)Resources.Load ("sound/Tannenbaum");
 		}else{
 			AnzahlSounds = 5;			SoundArray = new AudioClip[AnzahlSounds];
 			ladenfertig = false;
-			AudioClip ac;
-			ac = (AudioClip)Resources.Load ("sound/jammin_reggae_m");			SoundArray [0] = ac;
-			ac = (AudioClip)Resources.Load ("sound/lounge_funk_m");				SoundArray [1] = ac;
-			ac = (AudioClip)Resources.Load ("sound/thefrenchquarter_m");		SoundArray [2] = ac;
-			ac = (AudioClip)Resources.Load ("sound/tribal_blues_m");			SoundArray [3] = ac;
-			ac = (AudioClip)Resources.Load ("sound/R1");					SoundArray [4] = ac;
+			SoundArray [0] = (AudioClip)Resources.Load ("sound/jammin_reggae_m");
+			SoundArray [1] = (AudioClip)Resources.Load ("sound/lounge_funk_m");
+			SoundArray [2] = (AudioClip)Resources.Load ("sound/thefrenchquarter_m");
+			SoundArray [3] = (AudioClip)Resources.Load ("sound/tribal_blues_m");
+			SoundArray [4] = (AudioClip)Resources.Load ("sound/R1");
 		}
 		ladenfertig = true;
 		// Music starts only when the music option is 0; otherwise StarteSounds has to be called

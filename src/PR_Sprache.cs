@@ -209,8 +209,7 @@ public class PR_Sprache : MonoBehaviour
 
     public string Text(int ID)
     {
-        string temp = Sprache_Text[ID];
-        return temp;
+        return Sprache_Text[ID];
     }
 
     public void Sprache_Aendern(int ID)

@@ -74,10 +74,9 @@ public class Performance : MonoBehaviour
 		string ToDebug;
 		string sBetriebssystem = SystemInfo.operatingSystem;
 		
-		string sBS = string.Empty; // Speicher für Sting Kapselung
 		// The first 12 characters are enough to tell "Android OS 1" and "Android OS 2"; a shorter
 		// OS string is taken whole.
-		sBS = sBetriebssystem.Substring(0, Mathf.Min(12, sBetriebssystem.Length));
+		string sBS = sBetriebssystem.Substring(0, Mathf.Min(12, sBetriebssystem.Length));
 		
 		ToDebug = SystemInfo.deviceModel;
 		dasGeraet = ToDebug;

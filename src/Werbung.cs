@@ -63,9 +63,7 @@ public class Werbung : MonoBehaviour
         }
         www = null;
 
-        string[] Werbung = new string[100];
-
-        Werbung = WebText.Split(";"[0]);
+        string[] Werbung = WebText.Split(";"[0]);
 
         if (Werbung.Length < 2)
             yield break;

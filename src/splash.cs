@@ -70,8 +70,6 @@ public class splash : MonoBehaviour
     {
         int y = 0;
 
-        y = 0;
-
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         y = (Screen.height / 2) - 150;
         if (Screen.height <= 340)
