@@ -25,15 +25,15 @@ public class HighscoreEintrag
 
     public void Paint(Rect Position, int nr)
     {
-        float y = Position.width / 20f;
+        float breite = Position.width / 20f;
         Spalte[0].m_Text = nr.ToString() + ".";
         Spalte[0].m_Alligment = 2;
-        Spalte[0].m_Groesse = new Rect(Position.xMin, Position.yMin, y * 2, Position.height);
+        Spalte[0].m_Groesse = new Rect(Position.xMin, Position.yMin, breite * 2, Position.height);
         Spalte[0].Paint();
 
         Spalte[1].m_Text = m_Name;
-        Spalte[1].m_Alligment = 2; ;
-        Spalte[1].m_Groesse = new Rect(Position.xMin + y * 2, Position.yMin, y * 8, Position.height);
+        Spalte[1].m_Alligment = 2;
+        Spalte[1].m_Groesse = new Rect(Position.xMin + breite * 2, Position.yMin, breite * 8, Position.height);
         Spalte[1].Paint();
 
         string s = m_Score.ToString();
@@ -41,38 +41,38 @@ public class HighscoreEintrag
 
         Spalte[2].m_Text = m_Datum;
         Spalte[2].m_Alligment = 2;
-        Spalte[2].m_Groesse = new Rect(Position.xMin + y * 10, Position.yMin, y * 5, Position.height);
+        Spalte[2].m_Groesse = new Rect(Position.xMin + breite * 10, Position.yMin, breite * 5, Position.height);
         Spalte[2].Paint();
 
         Spalte[3].m_Text = s;
         Spalte[3].m_Alligment = 0;
-        Spalte[3].m_Groesse = new Rect(Position.xMin + y * 14, Position.yMin, y * 6, Position.height);
+        Spalte[3].m_Groesse = new Rect(Position.xMin + breite * 14, Position.yMin, breite * 6, Position.height);
         Spalte[3].Paint();
 
     }
 
     public void PaintUeberschrift(Rect Position, string Text1, string Text2, string Text3, string Text4)
     {
-        float y = Position.width / 20f;
+        float breite = Position.width / 20f;
         Spalte[0].m_Text = Text1;
         Spalte[0].m_Alligment = 2;
-        Spalte[0].m_Groesse = new Rect(Position.xMin, Position.yMin, y * 2, Position.height);
+        Spalte[0].m_Groesse = new Rect(Position.xMin, Position.yMin, breite * 2, Position.height);
         Spalte[0].Paint();
 
         Spalte[1].m_Text = Text2;
-        Spalte[1].m_Alligment = 2; ;
-        Spalte[1].m_Groesse = new Rect(Position.xMin + y * 2, Position.yMin, y * 8, Position.height);
+        Spalte[1].m_Alligment = 2;
+        Spalte[1].m_Groesse = new Rect(Position.xMin + breite * 2, Position.yMin, breite * 8, Position.height);
         Spalte[1].Paint();
 
 
         Spalte[2].m_Text = Text4;
         Spalte[2].m_Alligment = 2;
-        Spalte[2].m_Groesse = new Rect(Position.xMin + y * 10, Position.yMin, y * 5, Position.height);
+        Spalte[2].m_Groesse = new Rect(Position.xMin + breite * 10, Position.yMin, breite * 5, Position.height);
         Spalte[2].Paint();
 
         Spalte[3].m_Text = Text3;
         Spalte[3].m_Alligment = 0;
-        Spalte[3].m_Groesse = new Rect(Position.xMin + y * 14, Position.yMin, y * 6, Position.height);
+        Spalte[3].m_Groesse = new Rect(Position.xMin + breite * 14, Position.yMin, breite * 6, Position.height);
         Spalte[3].Paint();
 
     }

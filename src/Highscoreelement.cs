@@ -73,9 +73,7 @@ public class Highscoreelement : MonoBehaviour
     public IEnumerator RestListevonInetText(Highscoreliste dIListe, string name, int punkte)
     {
         string text = "art=reset_hs&id=" + dIListe.m_InetID.ToString() + "&pseudo=" + name + "&punkte=" + punkte.ToString();
-        string temp = "data="+Hilfsfunktionen.Verschl(text);
-
-        string URL = Web + "/hiscore.php?" + temp;
+        string URL = Web + "/hiscore.php?data=" + Hilfsfunktionen.Verschl(text);
         WWW www = new WWW(URL);
         yield return www;
     }
@@ -88,9 +86,7 @@ public class Highscoreelement : MonoBehaviour
         else
             kGut = "false";
         string text = "art=hs_eintrag&id=" + dIListe.m_InetID.ToString() + "&pseudo=" + name + "&punkte=" + punkte.ToString() + "&user_id=1&kleiner=" + kGut;
-        string temp = "data=" + Hilfsfunktionen.Verschl(text);
-
-        string URL = Web + "/hiscore.php?" + temp;
+        string URL = Web + "/hiscore.php?data=" + Hilfsfunktionen.Verschl(text);
         WWW www = new WWW(URL);
         yield return www;
         if (www.error != null)

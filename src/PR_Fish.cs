@@ -76,10 +76,10 @@ public class PR_Fish : MonoBehaviour {
         // Sonderzuweisung für Fisch aufgrund vertauschten Achse im Model
         if (pSchwimm)
         {
-            Vector3 newYRotation;
-            if (ZielObjekt.transform.position.z < transform.position.z) newYRotation = new Vector3(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 90f);
-            else newYRotation = new Vector3(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 270f);
-            transform.eulerAngles = newYRotation;
+            Vector3 neueRotation;
+            if (ZielObjekt.transform.position.z < transform.position.z) neueRotation = new Vector3(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 90f);
+            else neueRotation = new Vector3(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 270f);
+            transform.eulerAngles = neueRotation;
         }
 
         fliegt = true;

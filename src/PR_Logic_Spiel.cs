@@ -292,7 +292,7 @@ public class PR_Logic_Spiel : MonoBehaviour
                 Time_Out = true;
             }
 		}
-        else if (Restzeit - Time.time < 21 & Restzeit - Time.time > 20 && Modus == "Clear")
+        else if (Restzeit - Time.time < 21 && Restzeit - Time.time > 20 && Modus == "Clear")
         {
             if (!Time_Out && Spielphase != 7 && Spielphase != 8 && Spielphase != 9 && !Warnung_gesp)
             {

@@ -238,8 +238,8 @@ public class PR_Main : MonoBehaviour
     // Level-laden
     private void Level_Laden()
     {
-        PR_Logic_Level System = (PR_Logic_Level)Logic_Token.GetComponent("PR_Logic_Level");
-        System.Level_Lesen("Clear");
+        PR_Logic_Level logicLevel = (PR_Logic_Level)Logic_Token.GetComponent("PR_Logic_Level");
+        logicLevel.Level_Lesen("Clear");
     }
 
 

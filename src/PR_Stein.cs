@@ -10,7 +10,7 @@ public class PR_Stein : MonoBehaviour {
     public int          ID;
     public float        Ziel_Hoehe;
     public Vector3      Start_Pos;
-    public Vector3      Ziel_Pos = new Vector3(0, 0, 0);
+    public Vector3      Ziel_Pos = Vector3.zero;
     public bool         OneFame = true;
     
 
@@ -72,7 +72,7 @@ public class PR_Stein : MonoBehaviour {
 
         // A zero Ziel_Pos marks a move that has not started yet; target and midpoint are then
         // computed once.
-        if (Ziel_Pos == new Vector3(0, 0, 0))
+        if (Ziel_Pos == Vector3.zero)
         {            
             GameObject Ziel = GameObject.Find("Feld[" + x + ":" + z + "]");
             Ziel_Pos.x = Ziel.transform.position.x;
@@ -129,7 +129,7 @@ public class PR_Stein : MonoBehaviour {
         int Hoch = 3;
 
         // Überprüfe wie weit der Stein vor dem Ziel ist und bewege
-        if (this.transform.position.y < Position_Vorheben)
+        if (transform.position.y < Position_Vorheben)
         {
             transform.Translate(new Vector3(0, Time.deltaTime * Hoch, 0));
             return false;
@@ -186,7 +186,7 @@ public class PR_Stein : MonoBehaviour {
         int Anzahl = 1;
         // At 3300 degrees per second a full turn takes about 0.11 seconds; Drehung counts
         // completed turns until Anzahl is reached.
-        int Vleft = 3300;
+        int Drehtempo = 3300;
 
         // For IDs above 72 in portrait the stone turns about z; otherwise it turns about x.
         if (ID > 72  &&  Screen.width <= Screen.height)
@@ -199,7 +199,7 @@ public class PR_Stein : MonoBehaviour {
                 return true;
             }
 
-            transform.Rotate(Vector3.forward * Time.deltaTime * Vleft);
+            transform.Rotate(Vector3.forward * Time.deltaTime * Drehtempo);
 
             if (transform.eulerAngles.z <= 300) Neue_Drehung = true;
             else if (transform.eulerAngles.z >= 300  ||  transform.eulerAngles.z < 50)
@@ -219,7 +219,7 @@ public class PR_Stein : MonoBehaviour {
                 return true;
             }
 
-            transform.Rotate(Vector3.right * Time.deltaTime * Vleft);
+            transform.Rotate(Vector3.right * Time.deltaTime * Drehtempo);
 
             if (transform.eulerAngles.x >= 180) Neue_Drehung = true;
             if (transform.eulerAngles.x < 180)
@@ -254,12 +254,12 @@ public class PR_Stein : MonoBehaviour {
     // Stein wird z.B. deaktiviert
     public bool Ausloesen()
     {
-        float Anmi_Winkel = 7.5f;
+        float Schrumpftempo = 7.5f;
 
         // It shrinks at 7.5 units per second in x and z until one axis reaches zero or below.
         if (transform.localScale.x > 0  &&  transform.localScale.z > 0  &&  transform.localScale.y > 0)
         {
-            transform.localScale -= new Vector3(Time.deltaTime* Anmi_Winkel, 0, Time.deltaTime * Anmi_Winkel);
+            transform.localScale -= new Vector3(Time.deltaTime* Schrumpftempo, 0, Time.deltaTime * Schrumpftempo);
             return false;
         }
         return true;
@@ -268,7 +268,7 @@ public class PR_Stein : MonoBehaviour {
 
     public bool Brennen()
     {
-        float Anmi_Winkel = 7.5f;
+        float Schrumpftempo = 7.5f;
 
         // A Brennzeit of 0 means the fire has not started; it is lit and moved onto this stone.
         if (scaleF.Brennzeit == 0)
@@ -281,7 +281,7 @@ public class PR_Stein : MonoBehaviour {
         {
             if (transform.localScale.x > 0 && transform.localScale.z > 0 && transform.localScale.y > 0)
             {
-                transform.localScale -= new Vector3(Time.deltaTime * Anmi_Winkel, 0, Time.deltaTime * Anmi_Winkel);
+                transform.localScale -= new Vector3(Time.deltaTime * Schrumpftempo, 0, Time.deltaTime * Schrumpftempo);
                 return false;
             }
             else

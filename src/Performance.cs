@@ -71,66 +71,66 @@ public class Performance : MonoBehaviour
 	/// </summary>
 	public int GetGenerationEinsparung()
 	{
-		string ToDebug;
+		string sModell;
 		string sBetriebssystem = SystemInfo.operatingSystem;
 		
 		// The first 12 characters are enough to tell "Android OS 1" and "Android OS 2"; a shorter
 		// OS string is taken whole.
 		string sBS = sBetriebssystem.Substring(0, Mathf.Min(12, sBetriebssystem.Length));
 		
-		ToDebug = SystemInfo.deviceModel;
-		dasGeraet = ToDebug;
+		sModell = SystemInfo.deviceModel;
+		dasGeraet = sModell;
 	
 		// Einsortieren der Geräte, wenn nicht in der Liste, dann grafik voll anzeigen		
-		if(ToDebug == "Amazon KFTT")
+		if(sModell == "Amazon KFTT")
 		{
 			dasGeraet = "*Amazon KFTT";
 			GenEinsparung = 0;
 			return GenEinsparung;
 		}
 		
-		if(ToDebug == "Amazon KFAPWA" 
-				|| ToDebug == "Amazon KFAPWI"
-				|| ToDebug == "Amazon KFTHWA"
-				|| ToDebug == "Amazon KFTHWI"
-				|| ToDebug == "Amazon KFSOWI") 
+		if(sModell == "Amazon KFAPWA" 
+				|| sModell == "Amazon KFAPWI"
+				|| sModell == "Amazon KFTHWA"
+				|| sModell == "Amazon KFTHWI"
+				|| sModell == "Amazon KFSOWI") 
 		{
 			dasGeraet = "*Amazon KF 3rd Gen.";
 			GenEinsparung = 0;
 			return GenEinsparung;
 		}
-		if(ToDebug == "asus Nexus 7") 
+		if(sModell == "asus Nexus 7") 
 		{
 			dasGeraet = "*asus Nexus 7";
 			GenEinsparung = 0;
 			return GenEinsparung;
 		}		
-		if(ToDebug == "samsung GT-I9300")
+		if(sModell == "samsung GT-I9300")
 		{
 			dasGeraet = "*samsung GT-I9300";
 			GenEinsparung = 0;
 			return GenEinsparung;
 		}
-		if(ToDebug == "samsung GT-I9100")
+		if(sModell == "samsung GT-I9100")
 		{
 			dasGeraet = "*samsung GT-I9100";
 			GenEinsparung = 0;
 			return GenEinsparung;
 		}	
-		if(ToDebug == "samsung GT-S5830")
+		if(sModell == "samsung GT-S5830")
 		{
 			dasGeraet = "*samsung GT-S5830";
 			GenEinsparung = 2;
 			return GenEinsparung;
 		}	
-		if(ToDebug == "HTC HTC Wildfire S A510e")
+		if(sModell == "HTC HTC Wildfire S A510e")
 		{
 			dasGeraet = "*HTC HTC Wildfire S A510e";
 			GenEinsparung = 2;
 			return GenEinsparung;
 		}	
 		
-		if(ToDebug == "samsung GT-I8190")
+		if(sModell == "samsung GT-I8190")
 		{
 			dasGeraet = "*samsung GT-I819";
 			GenEinsparung = 0;

@@ -29,26 +29,26 @@ public class Werbung : MonoBehaviour
 
     public IEnumerator StartWerbung()
     {
-        string Werbetext = string.Empty;
+        string WerbeURL = string.Empty;
         if (PR_Settings.Premium == 0)
         {
             if (PR_Settings.Amazon)
-                Werbetext = "http://www.adserver.example/HandySpiele/Passage4/werbungP_amz.php?os=android";
+                WerbeURL = "http://www.adserver.example/HandySpiele/Passage4/werbungP_amz.php?os=android";
             else if (PR_Settings.SlideMe)
-                Werbetext = "http://www.adserver.example/HandySpiele/Passage4/werbungP_sme.php?os=android";
+                WerbeURL = "http://www.adserver.example/HandySpiele/Passage4/werbungP_sme.php?os=android";
             else
-                Werbetext = "http://www.adserver.example/HandySpiele/Passage4/werbungP.php?os=android";
+                WerbeURL = "http://www.adserver.example/HandySpiele/Passage4/werbungP.php?os=android";
         }
         else if ((PR_Settings.Premium == 1) || (PR_Settings.Premium == 2))
         {
             if (PR_Settings.Amazon)
-                Werbetext = "http://www.adserver.example/HandySpiele/Passage4/werbung_amz.php?os=android";
+                WerbeURL = "http://www.adserver.example/HandySpiele/Passage4/werbung_amz.php?os=android";
             else if (PR_Settings.SlideMe)
-                Werbetext = "http://www.adserver.example/HandySpiele/Passage4/werbung_sme.php?os=android";
+                WerbeURL = "http://www.adserver.example/HandySpiele/Passage4/werbung_sme.php?os=android";
             else
-                Werbetext = "http://www.adserver.example/HandySpiele/Passage4/werbung.php?os=android";
+                WerbeURL = "http://www.adserver.example/HandySpiele/Passage4/werbung.php?os=android";
         }
-        WWW www = new WWW(Werbetext);
+        WWW www = new WWW(WerbeURL);
         yield return www;
         if (www.error != null)
         {
