@@ -71,14 +71,13 @@ public class Performance : MonoBehaviour
 	/// </summary>
 	public int GetGenerationEinsparung()
 	{
-		string sModell;
 		string sBetriebssystem = SystemInfo.operatingSystem;
 		
 		// The first 12 characters are enough to tell "Android OS 1" and "Android OS 2"; a shorter
 		// OS string is taken whole.
 		string sBS = sBetriebssystem.Substring(0, Mathf.Min(12, sBetriebssystem.Length));
 		
-		sModell = SystemInfo.deviceModel;
+		string sModell = SystemInfo.deviceModel;
 		dasGeraet = sModell;
 	
 		// Einsortieren der Geräte, wenn nicht in der Liste, dann grafik voll anzeigen		
